@@ -37,7 +37,7 @@ public class GeneralScript : MonoBehaviour
 
         for (int i = 0; i < puzzleBinary.Length; i++)
         {
-            if(Convert.ToString(puzzleBinary[i]) == "0")
+            if(puzzleBinary[i] == '0')
             {
                 zeros += 1;
             }
