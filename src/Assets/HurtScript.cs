@@ -18,7 +18,7 @@ public class HurtScript : MonoBehaviour
     List<GameObject> hearts = new List<GameObject>();
     // Start is called before the first frame update
 
-    async void Start()
+    void Start()
     {
         lastTimeHurt = 0;
         iframes = 0.5f;
