@@ -16,7 +16,7 @@ public class PlayerScript : MonoBehaviour
     private SpriteRenderer renderer;
 
     public GameObject SpellObj;
-    float canShoot;
+    float shootCooldown;
     private bool touchWall;
     private bool touchWallRight;
     private Vector3 checkPoint;
@@ -31,7 +31,7 @@ public class PlayerScript : MonoBehaviour
         moveHorizontal = 0;
         m_Animator = gameObject.GetComponent<Animator>();
         renderer = gameObject.GetComponent<SpriteRenderer>();
-        canShoot = 0f;
+        shootCooldown = 0f;
     }
 
     // Update is called once per frame
@@ -72,7 +72,7 @@ public class PlayerScript : MonoBehaviour
         {
             yVelocity = 0.008f * jumpMultiplyer;
         }
-        if(Input.GetKey (KeyCode.Space)&& canShoot <=0f && GeneralScript.PlayerEnergy > 0 && !PauseMenu.isPaused)
+        if(Input.GetKey (KeyCode.Space)&& shootCooldown <=0f && GeneralScript.PlayerEnergy > 0 && !PauseMenu.isPaused)
         {
             Vector3 parentPos;
             if(isRight == true)
@@ -86,11 +86,11 @@ public class PlayerScript : MonoBehaviour
                 Instantiate(SpellObj , parentPos , Quaternion.Euler(new Vector3(0, 0, 180)));
             }
             GeneralScript.PlayerEnergy -= 1;
-            canShoot = 0.5f;
+            shootCooldown = 0.5f;
         }
-        if(canShoot > 0f)
+        if(shootCooldown > 0f)
         {
-            canShoot -= Time.deltaTime;
+            shootCooldown -= Time.deltaTime;
         }
        
         transform.Translate(new Vector3(xVelocity,yVelocity,0));
